@@ -1,0 +1,114 @@
+namespace Framework.ServiceLocator.Factories
+{
+    using System;
+    using System.Collections.Generic;
+    using System.ServiceModel;
+    using System.ServiceModel.Channels;
+    using Framework.ServiceLocator.Behaviors;
+    /// <summary>
+    /// Caches channel factories for the process lifetime; a factory is never removed or closed once
+    /// it is stored.
+    /// </summary>
+    internal static class ChannelFactoryCache
+    {
+        internal static Dictionary<string, ChannelFactory> ChannelFactories { get; set; }
+        private static object ChannelLock = new object();
+        static ChannelFactoryCache()
+        {
+            ChannelFactories = new Dictionary<string, ChannelFactory>();
+        }
+        internal static ChannelFactory<T> GetChannelFactory<T>(Binding binding, string uri)
+        {
+            if (binding == null)
+            {
+                throw new ArgumentNullException("binding");
+            }
+            if (string.IsNullOrEmpty(uri))
+            {
+                throw new ArgumentNullException("uri");
+            }
+            // The key joins the uri with the contract's full name, so one address serves several
+            // contracts with separate factories.
+            string key = uri + typeof(T).FullName;
+            try
+            {
+                // A missing key is detected by catching KeyNotFoundException; the read itself is
+                // done outside the lock.
+                ChannelFactory<T> factory = (ChannelFactory<T>)ChannelFactories[key];
+                return factory;
+            }
+            catch (KeyNotFoundException)
+            {
+                // Each creating thread takes the lock, but two threads that both missed will each
+                // build a factory, and the later one overwrites the stored entry.
+                lock (ChannelLock)
+                {
+                    var channeFactory = new ChannelFactory<T>(binding, new EndpointAddress(uri));
+                    // Adding the behavior before the first CreateChannel matters, because the
+                    // factory's description cannot change once it has opened.
+                    channeFactory.Endpoint.Behaviors.Add(new ReaderQuotaExtension());
+                    ChannelFactories[key] = channeFactory;
+                    return channeFactory;
+                }
+            }
+        }
+        internal static ChannelFactory<T> GetChannelFactory<T>(string endpointConfigurationName, string uri)
+        {
+            if (string.IsNullOrEmpty(endpointConfigurationName))
+            {
+                throw new ArgumentNullException("endpointConfigurationName");
+            }
+            if (string.IsNullOrEmpty(uri))
+            {
+                throw new ArgumentNullException("uri");
+            }
+            // The binding comes from the named endpoint in configuration; the uri overrides that
+            // endpoint's address.
+            string key = endpointConfigurationName + uri;
+            try
+            {
+                ChannelFactory<T> factory = (ChannelFactory<T>)ChannelFactories[key];
+                return factory;
+            }
+            catch (KeyNotFoundException)
+            {
+                lock (ChannelLock)
+                {
+                    var channeFactory = new ChannelFactory<T>(endpointConfigurationName, new EndpointAddress(uri));
+                    channeFactory.Endpoint.Behaviors.Add(new ReaderQuotaExtension());
+                    ChannelFactories[key] = channeFactory;
+                    return channeFactory;
+                }
+            }
+        }
+        /// <summary>
+        /// Close first so pending work ends gracefully; a faulted channel throws on Close and must
+        /// be aborted instead. A value that is not an IClientChannel is left untouched.
+        /// </summary>
+        internal static void Close<T>(T clientClass)
+        {
+            if (clientClass == null)
+            {
+                return;
+            }
+            var clientChannel = clientClass as IClientChannel;
+            if (clientChannel == null)
+            {
+                return;
+            }
+            try
+            {
+                clientChannel.Close();
+            }
+            catch
+            {
+                clientChannel.Abort();
+            }
+            finally
+            {
+                clientChannel.Dispose();
+                clientChannel = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Framework.ServiceLocator {
+    
+    
+    public sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
+    }
+}
