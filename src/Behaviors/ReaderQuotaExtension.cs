@@ -29,11 +29,11 @@ namespace Framework.ServiceLocator.Behaviors
         /// </summary>
         public static void ModifyDataContractSerializerBehavior(ServiceEndpoint endpoint)
         {
-            // Find returns null for an operation that lacks this behavior, and the loop below
-            // would then throw on that null entry.
+            // Find returns null for an operation that lacks this behavior, and such an operation
+            // is passed over.
             var dcsBehaviors = endpoint.Contract.Operations.Select((Func<OperationDescription, DataContractSerializerOperationBehavior>)(operation =>
                 operation.Behaviors.Find<DataContractSerializerOperationBehavior>()));
-            foreach (DataContractSerializerOperationBehavior dcsBehavior in dcsBehaviors)
+            foreach (DataContractSerializerOperationBehavior dcsBehavior in dcsBehaviors.Where(behavior => behavior != null))
             {
                 dcsBehavior.MaxItemsInObjectGraph = int.MaxValue;
             }

@@ -4,6 +4,7 @@ namespace Framework.ServiceLocator.Factories
     using System.Collections.Generic;
     using System.ServiceModel;
     using System.ServiceModel.Channels;
+    using System.ServiceModel.Description;
     using Framework.ServiceLocator.Behaviors;
     /// <summary>
     /// Caches channel factories for the process lifetime; a factory is never removed or closed once
@@ -47,6 +48,10 @@ namespace Framework.ServiceLocator.Factories
                     // Adding the behavior before the first CreateChannel matters, because the
                     // factory's description cannot change once it has opened.
                     channeFactory.Endpoint.Behaviors.Add(new ReaderQuotaExtension());
+                    if (binding is WebHttpBinding)
+                    {
+                        channeFactory.Endpoint.Behaviors.Add(new WebHttpBehavior());
+                    }
                     ChannelFactories[key] = channeFactory;
                     return channeFactory;
                 }
