@@ -44,6 +44,7 @@ namespace Framework.ServiceLocator.Tests
 				}
 				foreach (var service in Services)
 				{
+					// The base address serves the help page that AddService's validation probes.
 					var host = new ServiceHost(typeof(Calculator), new Uri(service.GetUri()));
 					var endpoint = host.AddServiceEndpoint(typeof(ICalculator), service.BindingType.ToBinding(), service.GetUri());
 					if (service.BindingType == BindingType.WebHttpBinding)
