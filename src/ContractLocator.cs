@@ -26,8 +26,8 @@ namespace Framework.ServiceLocator
                 {
                     throw;
                 }
-                // Data.Add throws if the exception already holds a "Uri" key, for example when the
-                // same exception passes through two nested calls.
+                // When the same exception passes through nested calls, the outer call's service
+                // information replaces the inner one.
                 AddInformation(service, e);
                 throw;
             }
@@ -39,8 +39,8 @@ namespace Framework.ServiceLocator
         }
         private static void AddInformation(IServiceInformation serviceInformation, Exception ex)
         {
-            ex.Data.Add("Uri", serviceInformation.GetUri());
-            ex.Data.Add("BindingType", serviceInformation.BindingType);
+            ex.Data["Uri"] = serviceInformation.GetUri();
+            ex.Data["BindingType"] = serviceInformation.BindingType;
         }
         internal static TContract ResolveContract<TContract>(TContract contract, string key, Func<TContract, TContract> getChannel)
         {

@@ -44,6 +44,11 @@ namespace Framework.ServiceLocator.Tests
 
 			Assert.Equal("http://localhost:8739/calc", e.Data["Uri"]);
 			Assert.Equal(BindingType.BasicHttpBinding, e.Data["BindingType"]);
+
+			// The same exception passing through an outer call keeps the service's error.
+			e = Assert.ThrowsAny<CommunicationException>(() => ContractLocator.GetFromContract<ICalculator, int>(
+				outer => ContractLocator.GetFromContract<ICalculator, int>(c => c.Add(1, 2), "down"), "down", c => new Calculator()));
+			Assert.Equal("http://localhost:8739/calc", e.Data["Uri"]);
 		}
 
 		[Fact]
