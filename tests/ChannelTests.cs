@@ -63,6 +63,12 @@ namespace Framework.ServiceLocator.Tests
 
 			Assert.Equal(9, FrameworkConfigClientFactory.GetChannel<ICalculator>("added").GetFromContract(c => c.Add(4, 5)));
 			Assert.Throws<ConfigurationErrorsException>(() => FrameworkConfigClientFactory.GetChannel<ICalculator>("nobody"));
+
+			// A service added after a lookup missed its key is found, replace or not.
+			var late = Calculator.Service(BindingType.BasicHttpBinding, 8731);
+			late.Key = "nobody";
+			FrameworkConfigClientFactory.AddService(late, false, false);
+			Assert.Equal(2, FrameworkConfigClientFactory.GetChannel<ICalculator>("nobody").GetFromContract(c => c.Add(1, 1)));
 		}
 
 		[Fact]

@@ -76,14 +76,14 @@ namespace Framework.ServiceLocator.Factories
             lock (ServicesLock)
             {
                 // With replace false an existing entry wins and the new one is dropped without
-                // notice.
+                // notice; a cached miss is no entry.
                 if (replace)
                 {
                     Services[key] = serviceInformation;
                 }
-                else if (!Services.ContainsKey(key))
+                else if (!Services.ContainsKey(key) || Services[key] == null)
                 {
-                    Services.Add(key, serviceInformation);
+                    Services[key] = serviceInformation;
                 }
             }
         }
