@@ -33,10 +33,13 @@ namespace Framework.ServiceLocator.Factories
             string key = uri + typeof(T).FullName;
             try
             {
-                // A missing key is detected by catching KeyNotFoundException; the read itself is
-                // done outside the lock.
-                ChannelFactory<T> factory = (ChannelFactory<T>)ChannelFactories[key];
-                return factory;
+                // A missing key is detected by catching KeyNotFoundException; the read is done
+                // under the lock, as the dictionary is not safe to read during a write.
+                lock (ChannelLock)
+                {
+                    ChannelFactory<T> factory = (ChannelFactory<T>)ChannelFactories[key];
+                    return factory;
+                }
             }
             catch (KeyNotFoundException)
             {
@@ -72,8 +75,11 @@ namespace Framework.ServiceLocator.Factories
             string key = endpointConfigurationName + uri;
             try
             {
-                ChannelFactory<T> factory = (ChannelFactory<T>)ChannelFactories[key];
-                return factory;
+                lock (ChannelLock)
+                {
+                    ChannelFactory<T> factory = (ChannelFactory<T>)ChannelFactories[key];
+                    return factory;
+                }
             }
             catch (KeyNotFoundException)
             {

@@ -40,12 +40,21 @@ namespace Framework.ServiceLocator.Factories
             {
                 // A miss searches by contract and then caches the result, a null included, so
                 // later misses for that key skip the search.
-                return Services[key];
+                lock (ServicesLock)
+                {
+                    return Services[key];
+                }
             }
             catch (KeyNotFoundException)
             {
                 lock (ServicesLock)
                 {
+                    // Another thread may have stored the key since the miss.
+                    IServiceInformation stored;
+                    if (Services.TryGetValue(key, out stored))
+                    {
+                        return stored;
+                    }
                     var value = Services.Values.EndpointFirstOrDefault(x =>
                         x != null && x.Contract == typeof(TContract).FullName && (serviceKey == null || x.Key == serviceKey));
                     Services[key] = value;
