@@ -202,12 +202,13 @@ namespace Framework.ServiceLocator
             {
                 throw new ConfigurationErrorsException("The queue specified in " + uri + " was not found.");
             }
-            // The MessageQueue is not disposed after its Transactional flag is read.
-            var messageQueue = new MessageQueue(queue);
-            string transactional = (transactionalExpected ? "transactional" : "non-transactional");
-            if (messageQueue.Transactional != transactionalExpected)
+            using (var messageQueue = new MessageQueue(queue))
             {
-                throw new ConfigurationErrorsException("The queue specified in " + uri + " is not "+transactional+" as expected by the sender.");
+                string transactional = (transactionalExpected ? "transactional" : "non-transactional");
+                if (messageQueue.Transactional != transactionalExpected)
+                {
+                    throw new ConfigurationErrorsException("The queue specified in " + uri + " is not "+transactional+" as expected by the sender.");
+                }
             }
         }
         /// <summary>

@@ -15,7 +15,10 @@ namespace Framework.ServiceLocator
 		{
 			try
 			{
-				return new WebClient().DownloadString(address);
+				using (var webClient = new WebClient())
+				{
+					return webClient.DownloadString(address);
+				}
 			}
 			catch (WebException ex)
 			{
