@@ -86,11 +86,7 @@ namespace Framework.ServiceLocator.Factories
             {
                 // With replace false an existing entry wins and the new one is dropped without
                 // notice; a cached miss is no entry.
-                if (replace)
-                {
-                    Services[key] = serviceInformation;
-                }
-                else if (!Services.ContainsKey(key) || Services[key] == null)
+                if (replace || !Services.ContainsKey(key) || Services[key] == null)
                 {
                     Services[key] = serviceInformation;
                 }
