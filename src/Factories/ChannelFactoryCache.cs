@@ -47,16 +47,16 @@ namespace Framework.ServiceLocator.Factories
                 // build a factory, and the later one overwrites the stored entry.
                 lock (ChannelLock)
                 {
-                    var channeFactory = new ChannelFactory<T>(binding, new EndpointAddress(uri));
+                    var channelFactory = new ChannelFactory<T>(binding, new EndpointAddress(uri));
                     // Adding the behavior before the first CreateChannel matters, because the
                     // factory's description cannot change once it has opened.
-                    channeFactory.Endpoint.Behaviors.Add(new ReaderQuotaExtension());
+                    channelFactory.Endpoint.Behaviors.Add(new ReaderQuotaExtension());
                     if (binding is WebHttpBinding)
                     {
-                        channeFactory.Endpoint.Behaviors.Add(new WebHttpBehavior());
+                        channelFactory.Endpoint.Behaviors.Add(new WebHttpBehavior());
                     }
-                    ChannelFactories[key] = channeFactory;
-                    return channeFactory;
+                    ChannelFactories[key] = channelFactory;
+                    return channelFactory;
                 }
             }
         }
@@ -85,10 +85,10 @@ namespace Framework.ServiceLocator.Factories
             {
                 lock (ChannelLock)
                 {
-                    var channeFactory = new ChannelFactory<T>(endpointConfigurationName, new EndpointAddress(uri));
-                    channeFactory.Endpoint.Behaviors.Add(new ReaderQuotaExtension());
-                    ChannelFactories[key] = channeFactory;
-                    return channeFactory;
+                    var channelFactory = new ChannelFactory<T>(endpointConfigurationName, new EndpointAddress(uri));
+                    channelFactory.Endpoint.Behaviors.Add(new ReaderQuotaExtension());
+                    ChannelFactories[key] = channelFactory;
+                    return channelFactory;
                 }
             }
         }
