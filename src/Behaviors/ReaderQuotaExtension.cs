@@ -1,6 +1,5 @@
 namespace Framework.ServiceLocator.Behaviors
 {
-    using System;
     using System.Linq;
     using System.ServiceModel.Channels;
     using System.ServiceModel.Description;
@@ -31,8 +30,8 @@ namespace Framework.ServiceLocator.Behaviors
         {
             // Find returns null for an operation that lacks this behavior, and such an operation
             // is passed over.
-            var dcsBehaviors = endpoint.Contract.Operations.Select((Func<OperationDescription, DataContractSerializerOperationBehavior>)(operation =>
-                operation.Behaviors.Find<DataContractSerializerOperationBehavior>()));
+            var dcsBehaviors = endpoint.Contract.Operations.Select(operation =>
+                operation.Behaviors.Find<DataContractSerializerOperationBehavior>());
             foreach (DataContractSerializerOperationBehavior dcsBehavior in dcsBehaviors.Where(behavior => behavior != null))
             {
                 dcsBehavior.MaxItemsInObjectGraph = int.MaxValue;

@@ -1,5 +1,4 @@
 using System.ServiceModel.Channels;
-using Framework.ServiceLocator.Models;
 
 namespace Framework.ServiceLocator.Models
 {
