@@ -46,9 +46,8 @@ namespace Framework.ServiceLocator
         {
             // Order of choice: the given contract, then the caller's getChannel delegate, then the
             // configured default factory.
-            var resolvedContract = (contract != null) ? contract : getChannel != null ? getChannel(contract) :
+            return (contract != null) ? contract : getChannel != null ? getChannel(contract) :
                 FactorySelector.GetChannel(contract, key);
-            return resolvedContract;
         }
         public static void RunContract<TContract>(this TContract contract, Action<TContract> operation, string key = null, Func<TContract, TContract> getChannel = null)
         {

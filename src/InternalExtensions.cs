@@ -112,8 +112,7 @@ namespace Framework.ServiceLocator
             {
                 builder.Port = service.Port;
             }
-            var result = builder.Uri.ToString();
-            return result;
+            return builder.Uri.ToString();
         }
         public static void Validate(this IServiceInformation service)
         {
@@ -183,8 +182,7 @@ namespace Framework.ServiceLocator
             {
                 return null;
             }
-            var queue = @".\private$\" + uri.Substring(start + "private/".Length);
-            return queue;
+            return @".\private$\" + uri.Substring(start + "private/".Length);
         }
         private static void ValidateMsmq(string machine, string uri, bool transactionalExpected)
         {

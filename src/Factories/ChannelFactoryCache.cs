@@ -37,8 +37,7 @@ namespace Framework.ServiceLocator.Factories
                 // under the lock, as the dictionary is not safe to read during a write.
                 lock (ChannelLock)
                 {
-                    ChannelFactory<T> factory = (ChannelFactory<T>)ChannelFactories[key];
-                    return factory;
+                    return (ChannelFactory<T>)ChannelFactories[key];
                 }
             }
             catch (KeyNotFoundException)
@@ -77,8 +76,7 @@ namespace Framework.ServiceLocator.Factories
             {
                 lock (ChannelLock)
                 {
-                    ChannelFactory<T> factory = (ChannelFactory<T>)ChannelFactories[key];
-                    return factory;
+                    return (ChannelFactory<T>)ChannelFactories[key];
                 }
             }
             catch (KeyNotFoundException)
@@ -118,7 +116,6 @@ namespace Framework.ServiceLocator.Factories
             finally
             {
                 clientChannel.Dispose();
-                clientChannel = null;
             }
         }
     }

@@ -27,8 +27,7 @@ namespace Framework.ServiceLocator.Factories
 
         public static TContract GetChannel<TContract>(TContract contract, string key)
         {
-            Func<TContract, TContract> factory = GetDefaultFactory<TContract>(key);
-            return factory.Invoke(contract);
+            return GetDefaultFactory<TContract>(key).Invoke(contract);
         }
     }
 }

@@ -73,9 +73,7 @@ namespace Framework.ServiceLocator.Factories
         {
             // Returns null when the section is absent or has another type, and the loader then
             // yields an empty list.
-            var clientSection = ConfigurationManager.GetSection("system.serviceModel/client");
-            var configured = clientSection as ClientSection;
-            return configured;
+            return ConfigurationManager.GetSection("system.serviceModel/client") as ClientSection;
         }
     }
 }
