@@ -64,7 +64,7 @@ namespace Framework.ServiceLocator.Tests
 			Assert.Equal(9, FrameworkConfigClientFactory.GetChannel<ICalculator>("added").GetFromContract(c => c.Add(4, 5)));
 			Assert.Throws<ConfigurationErrorsException>(() => FrameworkConfigClientFactory.GetChannel<ICalculator>("nobody"));
 
-			// A service added after a lookup missed its key is found, replace or not.
+			// A service added without replace after a lookup missed its key is found.
 			var late = Calculator.Service(BindingType.BasicHttpBinding, 8731);
 			late.Key = "nobody";
 			FrameworkConfigClientFactory.AddService(late, false, false);
